@@ -23,7 +23,7 @@ namespace TemplateUtility
             this.lblNewDimension = new Label();
             this.txtDimension = new NumericTextBox();
             this.lblChooseSide = new Label();
-            this.gbPickOne = new GroupBox();
+            this.gbPickOne = new System.Windows.Forms.GroupBox();
             this.lblSize = new Label();
             this.rbLeft = new RadioButton();
             this.rbBottom = new RadioButton();
@@ -202,7 +202,7 @@ namespace TemplateUtility
         private Label lblNewDimension;
         private NumericTextBox txtDimension;
         private Label lblChooseSide;
-        private GroupBox gbPickOne;
+        private System.Windows.Forms.GroupBox gbPickOne;
         private RadioButton rbLeft;
         private RadioButton rbBottom;
         private RadioButton rbRight;

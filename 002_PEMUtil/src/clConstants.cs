@@ -10,7 +10,7 @@ namespace PEMUtil
 {
     class clConstants
     {
-        public static string gstrPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase).Replace("file:\\", "");
+        public static string gstrPath = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
         private clConstants()
         {
         }

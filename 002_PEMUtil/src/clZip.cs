@@ -103,7 +103,7 @@ namespace PEMUtil
                             else
                             {
                                 Stream stream = new MemoryStream(fi.FileData);
-                                zip.AddEntry(fi.FileName, "", stream);
+                                zip.AddEntry(fi.FileName, stream);
                             }
                         }
                     }
