@@ -54,15 +54,15 @@ namespace TemplateUtility
         /// </summary>
         public GroupBox()
         {
-            // The mover starts disabled and is shown only together with the handles; its image is
-            // taken from the SizeAll cursor.
+            // The mover starts disabled and is shown only together with the handles. It has no
+            // image: a system cursor's picture cannot be read on every host (under Mono,
+            // Icon.FromHandle of a cursor handle crashes the process).
             rMover = new Resizer();
             rMover.Cursor = Cursors.SizeAll;
             rMover.BackColor = Color.Violet;
             rMover.BringToFront();
             rMover.Enabled = false;
             rMover.BackgroundImageLayout = ImageLayout.Center;
-            rMover.BackgroundImage = System.Drawing.Icon.FromHandle(Cursors.SizeAll.Handle).ToBitmap();
 
             // The handles are created once here and reused for every selection; SelectControl adds
             // them to whichever parent the selected control has.

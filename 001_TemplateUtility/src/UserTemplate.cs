@@ -1240,10 +1240,9 @@ namespace TemplateUtility
                 SaveFileDialog saveDialog = new SaveFileDialog();
                 if ((m_FullFilePath != null) && useFilename)
                 {
-                    // The path must contain a backslash; otherwise Substring gets a length of -1
-                    // and throws ArgumentOutOfRangeException.
-                    saveDialog.InitialDirectory = m_FullFilePath.Substring(0, m_FullFilePath.LastIndexOf(@"\"));
-                    saveDialog.FileName = m_FullFilePath.Substring(m_FullFilePath.LastIndexOf(@"\") + 1);
+                    // Path splits at the host's separator, so a path without a backslash works too.
+                    saveDialog.InitialDirectory = System.IO.Path.GetDirectoryName(m_FullFilePath);
+                    saveDialog.FileName = System.IO.Path.GetFileName(m_FullFilePath);
                 }
                 else
                 {
@@ -2001,7 +2000,8 @@ namespace TemplateUtility
         }
 
         /// <summary>
-        /// Same pattern as UpdateZoneLock, for the zone type.
+        /// Same pattern as UpdateZoneLock, for the zone type; a change also rebuilds the recap list
+        /// and repaints.
         /// </summary>
         public Zone UpdateZoneType(int zoneNumber, string zoneType)
         {
@@ -2013,6 +2013,9 @@ namespace TemplateUtility
             else
             {
                 m_NeedSave = true;
+                // Painting reads only the recap list, so it is rebuilt for the new type to show.
+                m_ZoneRecapList = m_LabelZone.GetAllZoneRecaps();
+                this.Invalidate();
             }
             return theZone;
         }

@@ -1,0 +1,188 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Ionic.Zip;
+using PEMUtil;
+using Xunit;
+
+namespace TemplateUtility.Tests
+{
+    public class PemUtilTests : IDisposable
+    {
+        private readonly string dir = Path.Combine(Path.GetTempPath(), "pemtests-" + Guid.NewGuid().ToString("N"));
+        private readonly List<string> errors = new List<string>();
+
+        public PemUtilTests()
+        {
+            Directory.CreateDirectory(dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
+
+        private clPEM NewPem()
+        {
+            clPEM pem = new clPEM();
+            pem.clPemError += (s, e) => errors.Add(e.MethodName);
+            return pem;
+        }
+
+        private static string FormatFile
+        {
+            get { return Path.Combine(Path.GetDirectoryName(typeof(clPEM).Assembly.Location), "database", "easymark.xml"); }
+        }
+
+        [Fact]
+        public void GetFormatsListsTheShippedFormatsLeavingOutTwoPrinterTypes()
+        {
+            ArrayList formats = clFormatDB.GetFormats();
+
+            List<string> names = formats.Cast<FormatInfo>().Select(f => f.Name).ToList();
+            Assert.Equal(new[] { "LABEL 4 X 2", "LABEL 4 X 6", "SHELF 3 X 1.25", "TAG 2 X 1" }, names);
+            FormatInfo shelf = (FormatInfo)formats[2];
+            Assert.Equal("Inch", shelf.Units);
+            Assert.Equal(3m, shelf.Width);
+            Assert.Equal(1.25m, shelf.Height);
+            Assert.Equal("SHELF 3 X 1.25 (3.00 x 1.25)", shelf.Display);
+        }
+
+        [Fact]
+        public void GetFormatsOfABrokenOrMissingFileRaisesTheErrorAndKeepsWhatWasRead()
+        {
+            string saved = File.ReadAllText(FormatFile);
+            List<string> dbErrors = new List<string>();
+            clFormatDBErrorHandler handler = (s, e) => dbErrors.Add(e.MethodName);
+            clFormatDB.clFormatDBError += handler;
+            try
+            {
+                File.WriteAllText(FormatFile, "<formats><format name=\"A\"><printertype>P</printertype><units>Inch</units><label width=\"1\" height=\"2\" /></format>"
+                    + "<format name=\"B\"><printertype>P</printertype></format></formats>");
+                ArrayList broken = clFormatDB.GetFormats();
+                File.Delete(FormatFile);
+                ArrayList missing = clFormatDB.GetFormats();
+
+                Assert.Equal(new[] { "A" }, broken.Cast<FormatInfo>().Select(f => f.Name));
+                Assert.Empty(missing);
+                Assert.Equal(new[] { "clFormatDB.GetFormats", "clFormatDB.GetFormats" }, dbErrors);
+            }
+            finally
+            {
+                clFormatDB.clFormatDBError -= handler;
+                File.WriteAllText(FormatFile, saved);
+            }
+        }
+
+        [Fact]
+        public void ANewFileSavedAndReadBackKeepsFormatZoneFieldsLockAndLabels()
+        {
+            string file = Path.Combine(dir, "new.pem");
+            clPEM pem = NewPem();
+            Assert.True(pem.CreateNewPEM(file, "LABEL 4 X 6"));
+            pem.Divider = "0V50.000;1H25.000";
+            pem.Line = "2";
+            pem.Locked = "0;1";
+            pem.Header = "1";
+            pem.Image = "";
+            pem.LockPassword = "secret";
+            pem.PasswordLocked = true;
+            clLabel label = pem.Labels.Single();
+            label.RangeID = 3;
+            label.Contents.Add(new clContent { ZoneID = "0", Ha = "1", St = "2", Data = "Lot 5" });
+            label.Contents.Add(new clContent { ZoneID = "1", Data = "[eot]" });
+            Assert.True(pem.Save(file));
+
+            string xml;
+            using (ZipFile zip = ZipFile.Read(file))
+            {
+                ZipEntry entry = zip.Entries.Single();
+                Assert.Equal("temp.xml", entry.FileName.ToLower());
+                MemoryStream ms = new MemoryStream();
+                entry.Extract(ms);
+                xml = new StreamReader(new MemoryStream(ms.ToArray()), true).ReadToEnd();
+            }
+            Assert.Contains("<format name=\"LABEL 4 X 6\" lock-password=\"secret\" locked=\"1\">", xml);
+            Assert.Contains("<zone divider=\"0V50.000;1H25.000\" line=\"2\" locked=\"0;1\" header=\"1\" image=\"\" />", xml);
+            Assert.Contains("name=\"Sans\"", xml);
+            Assert.Contains("<images />", xml);
+
+            clPEM read = NewPem();
+            Assert.True(read.Read(file));
+            Assert.Equal("LABEL 4 X 6", read.FormatName);
+            Assert.Equal("Inch", read.Units);
+            Assert.Equal(4m, read.LabelWidth);
+            Assert.Equal(6m, read.LabelHeight);
+            Assert.Equal("0V50.000;1H25.000", read.Divider);
+            Assert.Equal("2", read.Line);
+            Assert.Equal("0;1", read.Locked);
+            Assert.Equal("1", read.Header);
+            Assert.Equal("", read.Image);
+            Assert.Equal("secret", read.LockPassword);
+            Assert.True(read.PasswordLocked);
+            clLabel readLabel = read.Labels.Single();
+            Assert.Equal(3, readLabel.RangeID);
+            Assert.Equal(new[] { "Lot 5", "[eot]" }, readLabel.Contents.Select(c => c.Data));
+            Assert.Equal("2", readLabel.Contents[0].St);
+            clFont font = read.Fonts.Single();
+            Assert.Equal("Sans", font.Name);
+            Assert.Equal(12, font.PtSize);
+            Assert.Empty(errors);
+        }
+
+        [Fact]
+        public void AddImageNeedsAFileFirstThenTravelsInTheZip()
+        {
+            string image = Path.Combine(dir, "logo.bmp");
+            byte[] bytes = { 66, 77, 1, 2, 3, 4 };
+            File.WriteAllBytes(image, bytes);
+            string file = Path.Combine(dir, "image.pem");
+
+            clPEM pem = NewPem();
+            Assert.False(pem.AddImage(image, 7, 1));
+            Assert.Equal(new[] { "clPEM.AddImage" }, errors);
+            errors.Clear();
+
+            pem.CreateNewPEM(file, "TAG 2 X 1");
+            Assert.True(pem.AddImage(image, 7, 1));
+            Assert.True(pem.Save(file));
+
+            clPEM read = NewPem();
+            Assert.True(read.Read(file));
+            clImage readImage = read.Images.Single();
+            Assert.Equal("logo.bmp", readImage.Filename);
+            Assert.Equal(7, readImage.ID);
+            Assert.Equal(1, readImage.Type);
+            Assert.Equal(bytes, read.Files.Single(f => f.FileName == "logo.bmp").FileData);
+            Assert.Empty(errors);
+        }
+
+        [Fact]
+        public void WriteSignalFileNamesTheSavedFileBesideTheLibrary()
+        {
+            string file = Path.Combine(dir, "signal.pem");
+            clPEM pem = NewPem();
+            pem.CreateNewPEM(file, "TAG 2 X 1");
+            pem.Save(file);
+
+            Assert.True(pem.WriteSignalFile());
+
+            string signal = Path.Combine(pem.AppPath, "emuTemp.txt");
+            Assert.True(File.Exists(Path.Combine(pem.AppPath, "PEMUtil.dll")));
+            Assert.Equal(file, File.ReadAllText(signal).Trim());
+        }
+
+        [Fact]
+        public void ReadOfAFileThatIsNoPemRaisesTheErrorAndReturnsFalse()
+        {
+            string file = Path.Combine(dir, "plain.pem");
+            File.WriteAllText(file, "not a zip");
+            clPEM pem = NewPem();
+
+            Assert.False(pem.Read(file));
+            Assert.Equal(new[] { "clPEM.Read" }, errors);
+        }
+    }
+}
