@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Ionic.Zip;
 using PEMUtil;
 using Xunit;
@@ -53,8 +54,13 @@ namespace TemplateUtility.Tests
         [Fact]
         public void GetFormatsOfABrokenOrMissingFileRaisesTheErrorAndKeepsWhatWasRead()
         {
-            string saved = File.ReadAllText(FormatFile);
+            // Put back from the shipped copy, so even a run stopped half-way leaves no broken file.
+            string shipped = Path.Combine(new clPEM().AppPath, "..", "..", "..", "..", "001_TemplateUtility", "database", "easymark.xml");
             List<string> dbErrors = new List<string>();
+            // The New dialogs of other tests leave their message-box handlers on the static event.
+            FieldInfo handlers = typeof(clFormatDB).GetField("clFormatDBError", BindingFlags.NonPublic | BindingFlags.Static);
+            object others = handlers.GetValue(null);
+            handlers.SetValue(null, null);
             clFormatDBErrorHandler handler = (s, e) => dbErrors.Add(e.MethodName);
             clFormatDB.clFormatDBError += handler;
             try
@@ -71,8 +77,8 @@ namespace TemplateUtility.Tests
             }
             finally
             {
-                clFormatDB.clFormatDBError -= handler;
-                File.WriteAllText(FormatFile, saved);
+                handlers.SetValue(null, others);
+                File.Copy(shipped, FormatFile, true);
             }
         }
 

@@ -2,6 +2,7 @@
 // controls of a window by name.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -32,6 +33,8 @@ namespace TemplateUtility.Tests
             {
                 return;
             }
+            // A dialog shown again, such as the password dialog after a mismatch, is answered again.
+            answered.RemoveWhere(f => !f.Visible);
             List<Form> open = new List<Form>();
             foreach (Form f in Application.OpenForms)
             {
@@ -39,7 +42,7 @@ namespace TemplateUtility.Tests
             }
             foreach (Form f in open)
             {
-                if (f.Modal && f.Visible && !answered.Contains(f))
+                if (f.Modal && f.Visible && !f.IsDisposed && !answered.Contains(f))
                 {
                     answered.Add(f);
                     FieldInfo message = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -67,7 +70,9 @@ namespace TemplateUtility.Tests
     {
         public static T Find<T>(Control parent, string name) where T : Control
         {
-            return (T)parent.Controls.Find(name, true)[0];
+            Control[] found = parent.Controls.Find(name, true);
+            if (found.Length == 0) throw new Exception(name + " not in " + string.Join(",", parent.Controls.Cast<Control>().Select(c => c.Name)));
+            return (T)found[0];
         }
 
         public static ToolStripItem Tool(Control parent, string name)

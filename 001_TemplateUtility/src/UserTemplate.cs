@@ -1191,7 +1191,7 @@ namespace TemplateUtility
             {
                 if (!hasSaved)
                 {
-                    m_FullFilePath = Environment.CurrentDirectory + @"\untitled.pem";
+                    m_FullFilePath = System.IO.Path.Combine(Environment.CurrentDirectory, "untitled.pem");
                 }
                 this.Text = "untitled.pem";
             }
