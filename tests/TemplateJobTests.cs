@@ -83,15 +83,31 @@ namespace TemplateUtility.Tests
             return Ui.Find<StatusStrip>(template, "statusStrip1").Items[0].Text;
         }
 
-        /// <summary>A 4 x 2 template split once, vertically at the middle, saved to the path.</summary>
-        private BaseTemplate SavedSplitTemplate(string file)
+        /// <summary>A 4 x 2 template split once, vertically at the middle.</summary>
+        private BaseTemplate SplitTemplate()
         {
             BaseTemplate template = New("LABEL 4 X 2", "", "0");
             Click(template, 192, 96);
             Ui.Tool(template, "btnAddZoneRight").PerformClick();
+            return template;
+        }
+
+        /// <summary>The split template, saved to the path.</summary>
+        private BaseTemplate SavedSplitTemplate(string file)
+        {
+            BaseTemplate template = SplitTemplate();
             template.userTemplate1.Filename = file;
             template.Save(false);
             return template;
+        }
+
+        /// <summary>Add border on the selected zone, with the size typed in ChooseBorder.</summary>
+        private static void AddBorder(BaseTemplate template, string size)
+        {
+            using (new DialogDriver(f => { ((ChooseBorder)f).BorderSize = size; f.DialogResult = DialogResult.OK; }))
+            {
+                Ui.Tool(template, "btnAddBorder").PerformClick();
+            }
         }
 
         [Fact]
@@ -298,10 +314,7 @@ namespace TemplateUtility.Tests
             Click(template, 192, 96);
             Ui.Tool(template, "btnAddZoneBelow").PerformClick();
             Click(template, 192, 150);
-            using (new DialogDriver(f => { ((ChooseBorder)f).BorderSize = "0.1"; f.DialogResult = DialogResult.OK; }))
-            {
-                Ui.Tool(template, "btnAddBorder").PerformClick();
-            }
+            AddBorder(template, "0.1");
             Assert.Equal(6, Leaves(template).Count);
             Assert.Equal(4, Leaves(template).Count(z => z.ZoneType == "Line" && z.ZoneBegin.Y >= 96));
 
@@ -322,9 +335,7 @@ namespace TemplateUtility.Tests
         public void DraggingTheBarOfAClickedSplitLineMovesTheLine()
         {
             Start("");
-            BaseTemplate template = New("LABEL 4 X 2", "", "0");
-            Click(template, 192, 96);
-            Ui.Tool(template, "btnAddZoneRight").PerformClick();
+            BaseTemplate template = SplitTemplate();
 
             Click(template, 192, 96);
             TemplateShape bar = template.userTemplate1.Controls.OfType<TemplateShape>().Single();
@@ -341,19 +352,14 @@ namespace TemplateUtility.Tests
         public void UndoAndRedoASplitAndUndoingABorderRemovesItWhole()
         {
             Start("");
-            BaseTemplate template = New("LABEL 4 X 2", "", "0");
-            Click(template, 192, 96);
-            Ui.Tool(template, "btnAddZoneRight").PerformClick();
+            BaseTemplate template = SplitTemplate();
             Ui.Tool(template, "btnUndo").PerformClick();
             Assert.Single(Leaves(template));
             Ui.Tool(template, "btnRedo").PerformClick();
             Assert.Equal(2, Leaves(template).Count);
 
             Click(template, 300, 96);
-            using (new DialogDriver(f => { ((ChooseBorder)f).BorderSize = "0.1"; f.DialogResult = DialogResult.OK; }))
-            {
-                Ui.Tool(template, "btnAddBorder").PerformClick();
-            }
+            AddBorder(template, "0.1");
             Assert.Equal(6, Leaves(template).Count);
             using (DialogDriver driver = new DialogDriver(DialogDriver.Reply(DialogResult.Yes)))
             {
