@@ -3,7 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Globalization;
 using System.Reflection;
+using System.Text;
+using System.Threading;
 using Ionic.Zip;
 using PEMUtil;
 using Xunit;
@@ -49,6 +52,29 @@ namespace TemplateUtility.Tests
             Assert.Equal(3m, shelf.Width);
             Assert.Equal(1.25m, shelf.Height);
             Assert.Equal("SHELF 3 X 1.25 (3.00 x 1.25)", shelf.Display);
+        }
+
+        [Fact]
+        public void SizesWrittenWithADotReadTheSameUnderACommaCulture()
+        {
+            string file = Path.Combine(dir, "shelf.pem");
+            clPEM pem = NewPem();
+            pem.CreateNewPEM(file, "SHELF 3 X 1.25");
+            pem.Save(file);
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(1.25m, ((FormatInfo)clFormatDB.GetFormats()[2]).Height);
+                clPEM read = NewPem();
+                Assert.True(read.Read(file));
+                Assert.Equal(1.25m, read.LabelHeight);
+                Assert.Equal(8, read.Fonts.Single().PtSize);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]
@@ -153,6 +179,8 @@ namespace TemplateUtility.Tests
 
             pem.CreateNewPEM(file, "TAG 2 X 1");
             Assert.True(pem.AddImage(image, 7, 1));
+            // The image file is closed again once its bytes are read.
+            File.Open(image, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
             Assert.True(pem.Save(file));
 
             clPEM read = NewPem();
@@ -163,6 +191,57 @@ namespace TemplateUtility.Tests
             Assert.Equal(1, readImage.Type);
             Assert.Equal(bytes, read.Files.Single(f => f.FileName == "logo.bmp").FileData);
             Assert.Empty(errors);
+        }
+
+        [Fact]
+        public void ReadingAgainOrStartingANewFileForgetsTheEarlierFile()
+        {
+            string image = Path.Combine(dir, "logo.bmp");
+            File.WriteAllBytes(image, new byte[] { 66, 77 });
+            string withImage = Path.Combine(dir, "with-image.pem");
+            string plain = Path.Combine(dir, "plain.pem");
+            clPEM pem = NewPem();
+            pem.CreateNewPEM(plain, "TAG 2 X 1");
+            pem.Save(plain);
+            pem.CreateNewPEM(withImage, "TAG 2 X 1");
+            pem.AddImage(image, 1, 1);
+            pem.Save(withImage);
+
+            clPEM read = NewPem();
+            read.Read(withImage);
+            read.Read(withImage);
+            Assert.Single(read.Images);
+            Assert.Single(read.Labels);
+            Assert.Single(read.Fonts);
+            read.CreateNewPEM(Path.Combine(dir, "new.pem"), "TAG 2 X 1");
+            Assert.Empty(read.Images);
+            Assert.Single(read.Labels);
+            read.Read(plain);
+            Assert.Single(read.Files);
+            Assert.Empty(errors);
+        }
+
+        [Fact]
+        public void AUtf8TemplateReadsItsTextUnchanged()
+        {
+            string file = Path.Combine(dir, "utf8.pem");
+            clPEM pem = NewPem();
+            pem.CreateNewPEM(file, "TAG 2 X 1");
+            pem.Labels.Single().Contents.Add(new clContent { ZoneID = "0", Data = "1+1 = 2 \u00b0C" });
+            pem.Save(file);
+            using (ZipFile zip = ZipFile.Read(file))
+            {
+                MemoryStream ms = new MemoryStream();
+                zip.Entries.Single().Extract(ms);
+                string xml = new StreamReader(new MemoryStream(ms.ToArray()), true).ReadToEnd();
+                zip.RemoveEntry(zip.Entries.Single());
+                zip.AddEntry("TEMP.XML", new MemoryStream(new UTF8Encoding(false).GetBytes(xml.Replace("utf-16", "utf-8"))));
+                zip.Save();
+            }
+
+            clPEM read = NewPem();
+            Assert.True(read.Read(file));
+            Assert.Equal("1+1 = 2 \u00b0C", read.Labels.Single().Contents.Single().Data);
         }
 
         [Fact]

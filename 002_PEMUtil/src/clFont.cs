@@ -15,7 +15,7 @@ namespace PEMUtil
         internal int mintStrikeout;
         internal int mintPtSize;
         internal int mintColor;
-        internal string mstrName;
+        internal string mstrName = string.Empty;
 
         public int ID { get { return mintID; } set { mintID = value; } }
         public int Weight { get { return mintWeight; } set { mintWeight = value; } }

@@ -5,6 +5,7 @@
  */
 using System;
 using System.Collections;
+using System.Globalization;
 using System.Xml;
 
 namespace PEMUtil
@@ -62,9 +63,9 @@ namespace PEMUtil
                         f.Name = n.Attributes["name"].Value.ToString();
                         f.Units = n["units"].InnerText.ToString();
                         // Height and width come from attributes of the label child element and are
-                        // parsed with Convert.ToDecimal, which uses the current culture.
-                        f.Height = Convert.ToDecimal(n["label"].Attributes["height"].Value.ToString());
-                        f.Width = Convert.ToDecimal(n["label"].Attributes["width"].Value.ToString());
+                        // parsed with the invariant culture, as the file writes them with a dot.
+                        f.Height = Convert.ToDecimal(n["label"].Attributes["height"].Value.ToString(), CultureInfo.InvariantCulture);
+                        f.Width = Convert.ToDecimal(n["label"].Attributes["width"].Value.ToString(), CultureInfo.InvariantCulture);
                         al.Add(f);
                     }
                 }

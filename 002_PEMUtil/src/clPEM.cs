@@ -7,6 +7,7 @@ using System.Xml;
 using System.IO;
 using Ionic.Zip;
 using System.Diagnostics;
+using System.Globalization;
 
 namespace PEMUtil
 {
@@ -148,6 +149,9 @@ namespace PEMUtil
             try
             {
                 if (mlstFiles != null) { mlstFiles.Clear(); }
+                mlstLabels = new List<clLabel>();
+                mlstImages = new List<clImage>();
+                mlstFonts = new List<clFont>();
                 mstrPEMFilename = pstrPEMFilename.Trim();
                 mlstFiles = mobjZip.Unzip(mstrPEMFilename);
 
@@ -190,6 +194,9 @@ namespace PEMUtil
             try
             {
                 mstrPEMFilename = pstrPemFilename;
+                mlstLabels = new List<clLabel>();
+                mlstImages = new List<clImage>();
+                mlstFonts = new List<clFont>();
 
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.LoadXml("<dalneto/>");
@@ -258,7 +265,7 @@ namespace PEMUtil
                 FileInfo f = new FileInfo(pstrPathFilename);
                 if (f.Exists)
                 {
-                    f.OpenRead();
+                    f.OpenRead().Close();
 
                     // Create FileInfo Object
                     clFileInfo objFileInfo = new clFileInfo();
@@ -269,12 +276,13 @@ namespace PEMUtil
                     objImage.ID = pintID;
                     objImage.Type = pintType;
 
-                    FileStream fs = File.OpenRead(pstrPathFilename);
-                    
-                    // Pull byte array from file
-                    byte[] bytImage = new byte[fs.Length];
-                    fs.Read(bytImage, 0, bytImage.Length);
-                    objFileInfo.FileData = bytImage;
+                    using (FileStream fs = File.OpenRead(pstrPathFilename))
+                    {
+                        // Pull byte array from file
+                        byte[] bytImage = new byte[fs.Length];
+                        fs.Read(bytImage, 0, bytImage.Length);
+                        objFileInfo.FileData = bytImage;
+                    }
 
                     // Add the Image and the File to the globals
                     if (mlstFiles == null)
@@ -346,7 +354,7 @@ namespace PEMUtil
                 // the first line but when that fails it still works
                 try
                 {
-                    enc = Encoding.UTF7;
+                    enc = Encoding.UTF8;
                     strDoc = enc.GetString(pstmFileData);
                     stmMemory = new MemoryStream(new UnicodeEncoding().GetBytes(strDoc));
                     xmlPem.Load(stmMemory);
@@ -367,8 +375,8 @@ namespace PEMUtil
                 {                   
                     if (nodeLabel.ParentNode.Name.Equals("format"))
                     {
-                        mdecLabelWdith = Convert.ToDecimal(PullAttributeValue(nodeLabel, "width"));
-                        mdecLabelHeight = Convert.ToDecimal(PullAttributeValue(nodeLabel, "height"));
+                        mdecLabelWdith = Convert.ToDecimal(PullAttributeValue(nodeLabel, "width"), CultureInfo.InvariantCulture);
+                        mdecLabelHeight = Convert.ToDecimal(PullAttributeValue(nodeLabel, "height"), CultureInfo.InvariantCulture);
                         break;
                     }
                 }
@@ -476,7 +484,7 @@ namespace PEMUtil
                         objFont.Italic = Convert.ToInt32(PullAttributeValue(nodeFont, "italic"));
                         objFont.Underline = Convert.ToInt32(PullAttributeValue(nodeFont, "underline"));
                         objFont.Strikeout = Convert.ToInt32(PullAttributeValue(nodeFont, "strikeout"));                        
-                        objFont.PtSize = (int)System.Math.Abs(Convert.ToDecimal(PullAttributeValue(nodeFont, "ptsize")));
+                        objFont.PtSize = (int)System.Math.Abs(Convert.ToDecimal(PullAttributeValue(nodeFont, "ptsize"), CultureInfo.InvariantCulture));
                         mlstFonts.Add(objFont);
                     }
                 }
@@ -592,7 +600,7 @@ namespace PEMUtil
                         }                            
 
                         foreach (XmlNode nodeLabels in nodeList) {
-                            if (mstrDivider.Equals(null))
+                            if (mstrDivider.Equals(string.Empty))
                                 nodeLabels.Attributes["zone-id"].Value = "0";
                             else                            
                                 nodeLabels.Attributes["zone-id"].Value = "1";
@@ -778,7 +786,7 @@ namespace PEMUtil
                                     if (!objFont.PtSize.Equals(null))
                                     {
                                         nodeFont.Attributes.Append(xmlPem1.CreateAttribute("ptsize"));
-                                        nodeFont.Attributes["ptsize"].Value = (objFont.PtSize * -1).ToString("#.0"); 
+                                        nodeFont.Attributes["ptsize"].Value = (objFont.PtSize * -1).ToString("#.0", CultureInfo.InvariantCulture); 
                                     }   
 
                                     nodeFonts.AppendChild(nodeFont);
@@ -795,7 +803,7 @@ namespace PEMUtil
                         f.FileData = memStream.ToArray();
 
                         if (mstrPEMFilename.Contains("debug.pem"))
-                            xmlPem.Save(@"C:\Projects\Dalneto\TemplateUtility\bin\Debug\debug.xml");
+                            xmlPem.Save(clConstants.gstrPath + "\\debug.xml");
                     }
                 }
             }

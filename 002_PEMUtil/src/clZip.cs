@@ -25,13 +25,13 @@ namespace PEMUtil
         #endregion
 
         /// <summary>
-        /// Shared by every Unzip call on this instance and never cleared, so a second call returns
-        /// the files of both archives in the same list object.
+        /// Made new by every Unzip call, so each call returns the files of its own archive only.
         /// </summary>
         private List<clFileInfo> mlstFiles = new List<clFileInfo>();
 
         internal List<clFileInfo> Unzip(string pstrZipFilename)
         {
+            mlstFiles = new List<clFileInfo>();
             // ZipFile.Read sits outside the try, so an archive that cannot be opened throws to the
             // caller instead of raising clZipError.
             using (ZipFile zip1 = ZipFile.Read(pstrZipFilename))
