@@ -253,16 +253,54 @@ namespace TemplateUtility.Tests
 
             Click(template, 300, 96);
             Ui.Tool(template, "btnAddZoneBelow").PerformClick();
-            using (DialogDriver driver = new DialogDriver(DialogDriver.Reply(DialogResult.Cancel), DialogDriver.Reply(DialogResult.No)))
+            using (DialogDriver driver = new DialogDriver(DialogDriver.Reply(DialogResult.Cancel), DialogDriver.Reply(DialogResult.OK), DialogDriver.Reply(DialogResult.No)))
             {
                 template.Close();
                 Assert.Single(main.MdiChildren);
+                // The window left open still holds its file.
+                Assert.Null(main.OpenFile(other, true));
+                Assert.Equal(Ui.Text("msgFileIsAlreadyOpen"), driver.Seen[1]);
                 template.Close();
                 Assert.Equal(Ui.Text("msgSaveChanges"), driver.Seen[0]);
             }
             Assert.Empty(main.MdiChildren);
             Assert.True(read.Read(other));
             Assert.Equal("0V50.000", read.Divider);
+        }
+
+        [Fact]
+        public void ClosingAnUntitledTemplateWithYesAndACancelledSaveDialogKeepsItOpen()
+        {
+            Start("");
+            BaseTemplate template = SplitTemplate();
+            using (DialogDriver driver = new DialogDriver(DialogDriver.Reply(DialogResult.Yes), DialogDriver.Reply(DialogResult.Cancel)))
+            {
+                template.Close();
+                Assert.Equal(Ui.Text("msgSaveSaveAs"), driver.Seen[1]);
+            }
+            Assert.Single(main.MdiChildren);
+        }
+
+        [Fact]
+        public void ASaveWhoseLabelsCannotBeRebuiltLeavesTheFileAsItWas()
+        {
+            Start("");
+            string file = InDir("zone1only.pem");
+            clPEM pem = new clPEM();
+            pem.CreateNewPEM(file, "LABEL 4 X 2");
+            pem.Divider = "0V50.000";
+            pem.Labels.Single().Contents.Add(new clContent { ZoneID = "1", Data = "Lot 5" });
+            pem.Save(file);
+            BaseTemplate template = main.OpenFile(file, true);
+
+            using (DialogDriver driver = new DialogDriver(DialogDriver.Reply(DialogResult.OK)))
+            {
+                template.Save(false);
+                Assert.StartsWith("ExportDataToPem failed", driver.Seen[0]);
+            }
+            clPEM read = new clPEM();
+            read.Read(file);
+            Assert.Equal("Lot 5", read.Labels.Single().Contents.Single().Data);
         }
 
         [Fact]

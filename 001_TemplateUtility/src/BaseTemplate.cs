@@ -641,8 +641,9 @@ namespace TemplateUtility
 		#endregion
 		#region BaseTemplate_FormClosing
 		/// <summary>
-		/// Yes saves without Save As and No closes without saving. Cancel sets e.Cancel so the form
-		/// stays open. The registry entry is removed using the current title as its key.
+		/// Yes saves without Save As and No closes without saving. Cancel, or a Save dialog that is
+		/// cancelled, sets e.Cancel so the form stays open and keeps its registry entry. Otherwise
+		/// the entry is removed using the current title as its key.
 		/// </summary>
 		private void BaseTemplate_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
 		{
@@ -654,7 +655,7 @@ namespace TemplateUtility
 					if (dlgUpdate == DialogResult.Yes)
 					{
 						//Save the file
-						userTemplate1.Save(false, HasSaved);
+						e.Cancel = userTemplate1.Save(false, HasSaved).Length == 0;
 
 					}
 					else if(dlgUpdate == DialogResult.Cancel)
@@ -668,7 +669,8 @@ namespace TemplateUtility
 				userTemplate1.SaveForEM(HasSaved, false);
 				userTemplate1.SaveSignalFile();
 			}
-			TemplateRegistry.Unregister(this.Text);
+			if (!e.Cancel)
+				TemplateRegistry.Unregister(this.Text);
 		}
 		#endregion
 
@@ -810,8 +812,8 @@ namespace TemplateUtility
 			int zoomlevel = userTemplate1.ZoomOut(true);
 			ruleTop.ZoomInOut(zoomlevel);
 			ruleSide.ZoomInOut(zoomlevel);
-			// A rotated view hides both zoom buttons and clears IsZoomed. An unrotated view shows
-			// Zoom In and sets IsZoomed.
+			// A rotated view hides both zoom buttons. Either way IsZoomed is cleared, and an
+			// unrotated view shows Zoom In.
 			if(userTemplate1.IsRotated)
 			{
 				this.IsRotated = true;
@@ -823,14 +825,14 @@ namespace TemplateUtility
 			else
 			{
 				this.IsRotated = false;
-				this.IsZoomed = true;
+				this.IsZoomed = false;
 				btnZoomIn.Visible = true;
 				toolStripStatusLabel1.Text = "";
 			}
 			// Ruler lengths are the template's pixel width and height each divided by DpiX, so a
 			// rotated template swaps the two rulers' lengths.
-			ruleTop.SetRulerLength((decimal)(userTemplate1.Width/userTemplate1.DpiX));
-			ruleSide.SetRulerLength((decimal)(userTemplate1.Height/userTemplate1.DpiX));
+			ruleTop.SetRulerLength((decimal)userTemplate1.Width/userTemplate1.DpiX);
+			ruleSide.SetRulerLength((decimal)userTemplate1.Height/userTemplate1.DpiX);
 			setDebugInfo();
 		}
 		private void btnRedo_Click(object sender, System.EventArgs e)
@@ -850,11 +852,11 @@ namespace TemplateUtility
 		/// </summary>
 		private void btnZoomIn_Click(object sender, System.EventArgs e)
 		{
-			this.IsZoomed = true;
 			while(userTemplate1.IsRotated)
 			{
 				btnRotateView_Click(null, null);
 			}
+			this.IsZoomed = true;
 			btnRotateView.Enabled = false;
 
 			int zoomlevel = userTemplate1.ZoomIn();

@@ -486,6 +486,7 @@ namespace TemplateUtility {
 				if (components != null) {
 					components.Dispose();
 				}
+				pointFont.Dispose();
 			}
 			base.Dispose( disposing );
 		}

@@ -221,7 +221,8 @@ namespace TemplateUtility
 
             // Released is raised before the control is removed from its parent and the wrapper is
             // reset, so handlers still see the control's final bounds and parent.
-            Released(begin,end);
+            if (Released != null)
+                Released(begin,end);
             m_ArrControl.Control.Parent.Controls.Remove(m_ArrControl.Control);
             m_control = null;
             m_ArrControl = new ControlWrapper();
@@ -271,9 +272,8 @@ namespace TemplateUtility
            if (m_SelectedControl != null &&m_control!=null)
            {
                m_control.Cursor = oldCursor;
-             
-               m_SelectedControl = null;
            }
+           m_SelectedControl = null;
         }
 
         private void ShowHandles()

@@ -348,7 +348,7 @@ namespace TemplateUtility
                         tempSuccess = SplitZoneByNumber(pZoneNumber, "MB", pSplitPercent, withMove, templateName, next, SubtractZoneOffset);
 
                         // success starts as the MB result and can only be lowered afterwards, by a
-                        // failing MT or ML split.
+                        // failing MT, MR or ML split.
                         success = tempSuccess;
                         count++;
                         next += 2;
@@ -361,11 +361,11 @@ namespace TemplateUtility
                         count++;
                         next += 2;
                         IncreaseZoneNumbers(pZoneNumber + 1);
+                        tempSuccess = SplitZoneByNumber(pZoneNumber + 1, "MR", pSplitPercent, withMove, templateName, next, SubtractZoneOffset);
                         if (!tempSuccess)
                         {
                             success = tempSuccess;
                         }
-                        tempSuccess = SplitZoneByNumber(pZoneNumber + 1, "MR", pSplitPercent, withMove, templateName, next, SubtractZoneOffset);
                         count++;
                         next += 2;
                         IncreaseZoneNumbers(pZoneNumber + 1);

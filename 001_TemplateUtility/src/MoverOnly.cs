@@ -134,7 +134,7 @@ namespace TemplateUtility
         /// <param name="ctl"></param>
         public void UnWireControl(Control ctl)
         {
-            ctl.Click += new EventHandler(this.DeselectControl);
+            ctl.Click -= new EventHandler(this.SelectControl);
         }
 
         /// <summary>
@@ -147,8 +147,10 @@ namespace TemplateUtility
 
         public void Remove()
         {
-            // Restores the cursor of the currently armed control without detaching its handlers.
-            m_control.Cursor = oldCursor;
+            // Restores the cursor of the currently armed control, if any, without detaching its
+            // handlers.
+            if (m_control != null)
+                m_control.Cursor = oldCursor;
         }
     }
 }

@@ -126,6 +126,7 @@ namespace TemplateUtility
             if (units == GraphicsUnit.Pixel)
             {
                 gr.PageUnit = GraphicsUnit.Pixel;
+                gr.PageScale = 1.0f;
                 thin = 5 * zoomFactor;
                 medium = 10;
                 thick = 50;
@@ -136,14 +137,14 @@ namespace TemplateUtility
             {
                 // Millimeter mode draws in whole millimeters: medium ticks every 5, thick and
                 // labelled ticks every 10, with labels showing draw / 10, so draw 30 is labelled
-                // 3.
+                // 3. Like inch mode, the spacing grows with the zoom factor.
                 gr.PageUnit = GraphicsUnit.Millimeter;
                 gr.PageScale = 1.0f;
                 thin = zoomFactor;
-                medium = 5;
-                thick = 10;
-                text = 10;
-                scale = 10;
+                medium = 5 * zoomFactor;
+                thick = 10 * zoomFactor;
+                text = 10 * zoomFactor;
+                scale = 10 * zoomFactor;
             }
 
             // Converting these device points to world space gives the world length of 5 device
@@ -253,6 +254,8 @@ namespace TemplateUtility
 				{
 					components.Dispose();
 				}
+				pen.Dispose();
+				format.Dispose();
 			}
 			base.Dispose( disposing );
 		}

@@ -24,6 +24,7 @@ namespace TemplateUtility
             SetStyle(ControlStyles.ResizeRedraw, true);
 
             m_LineWidth = 4;
+            m_LineColor = Color.Black;
             BackColor = Color.Transparent;
         }
 
@@ -69,7 +70,7 @@ namespace TemplateUtility
         public bool Transparent
         {
             get { return m_Transparent; }
-            set { m_Transparent = value; BackColor = Color.Transparent; Refresh(); }
+            set { m_Transparent = value; BackColor = value ? Color.Transparent : Color.White; Refresh(); }
         }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -77,7 +78,7 @@ namespace TemplateUtility
             Graphics g = e.Graphics;
             g.CompositingQuality = CompositingQuality.HighQuality;
 
-            Brush lineBrush = new SolidBrush(Color.Black);
+            Brush lineBrush = new SolidBrush(LineColor);
             Brush fillBrush = new SolidBrush(FillColor);
 
             Pen pen01 = new Pen(lineBrush);
@@ -99,6 +100,9 @@ namespace TemplateUtility
                 Point p02 = new Point(0, this.ClientRectangle.Height);
                 g.DrawLine(pen01, p01, p02);
             }
+            pen01.Dispose();
+            fillBrush.Dispose();
+            lineBrush.Dispose();
         }
     }
 }

@@ -48,6 +48,8 @@ namespace TemplateUtility
             // Drawing into ClientRectangle clips the text to the control and wraps lines that are
             // too wide.
             e.Graphics.DrawString(TextValue, Font, textFill, ClientRectangle, format);
+            format.Dispose();
+            textFill.Dispose();
         }
 
         public HorizontalAlignment Align

@@ -1048,11 +1048,12 @@ namespace TemplateUtility
                             // chosen, the last one that has a line wins.
                             if (theForm.ChoseTop)
                             {
-                                z = WasCursorInALine(top);
+                                Zone hit = WasCursorInALine(top);
                                 // A side with no split line, such as the label edge, leaves
-                                // newLocation at 0, so nothing moves.
-                                if (z != null)
+                                // newLocation and z as they were, so nothing moves.
+                                if (hit != null)
                                 {
+                                    z = hit;
                                     newLocation = theZone.ZoneEnd.Y - System.Convert.ToInt16(System.Convert.ToDecimal(theForm.Dimension) * DpiX);
                                     // The point sits one pixel inside the zone on the fixed axis,
                                     // so MoveSplit gets a location within the zone's span.
@@ -1062,9 +1063,10 @@ namespace TemplateUtility
                             }
                             if (theForm.ChoseRight)
                             {
-                                z = WasCursorInALine(right);
-                                if (z != null)
+                                Zone hit = WasCursorInALine(right);
+                                if (hit != null)
                                 {
+                                    z = hit;
                                     newLocation = theZone.ZoneBegin.X + System.Convert.ToInt16(System.Convert.ToDecimal(theForm.Dimension) * DpiX);
                                     snappedPoint.X = newLocation;
                                     snappedPoint.Y = theZone.ZoneBegin.Y + 1;
@@ -1072,9 +1074,10 @@ namespace TemplateUtility
                             }
                             if (theForm.ChoseBottom)
                             {
-                                z = WasCursorInALine(bottom);
-                                if (z != null)
+                                Zone hit = WasCursorInALine(bottom);
+                                if (hit != null)
                                 {
+                                    z = hit;
                                     newLocation = theZone.ZoneBegin.Y + System.Convert.ToInt16(System.Convert.ToDecimal(theForm.Dimension) * DpiX);
                                     snappedPoint.X = theZone.ZoneBegin.X + 1;
                                     snappedPoint.Y = newLocation;
@@ -1082,9 +1085,10 @@ namespace TemplateUtility
                             }
                             if (theForm.ChoseLeft)
                             {
-                                z = WasCursorInALine(left);
-                                if (z != null)
+                                Zone hit = WasCursorInALine(left);
+                                if (hit != null)
                                 {
+                                    z = hit;
                                     newLocation = theZone.ZoneEnd.X - System.Convert.ToInt16(System.Convert.ToDecimal(theForm.Dimension) * DpiX);
                                     snappedPoint.X = newLocation;
                                     snappedPoint.Y = theZone.ZoneBegin.Y + 1;
@@ -1156,7 +1160,8 @@ namespace TemplateUtility
         /// With needDialog, the user picks a path as in Save As. Without it, the template is named
         /// untitled.pem, and a template never saved gets a path in the current directory. It then
         /// exports the zones, asks about lockable zones in a file without a password lock, writes
-        /// the file and re-registers the name if it changed.
+        /// the file and re-registers the name if it changed. A failed export returns an empty
+        /// string without writing.
         /// </summary>
         public string SaveForEM(bool hasSaved, bool needDialog)
         {
@@ -1195,7 +1200,8 @@ namespace TemplateUtility
                 }
                 this.Text = "untitled.pem";
             }
-            ExportZoneDataToPem();
+            if (!ExportZoneDataToPem())
+                return "";
             // Some zones are marked lockable while the file isn't password locked. Answering No
             // returns the path without writing, and m_NeedSave stays set.
             if (!m_Pemfile.PasswordLocked && (m_Pemfile.Locked.Length > 0))
@@ -1230,8 +1236,8 @@ namespace TemplateUtility
 
         /// <summary>
         /// Shows a dialog when SaveAs is set or no path exists yet. useFilename seeds the dialog
-        /// with the current folder and name. Returns an empty string on cancel, otherwise the path,
-        /// whether or not the write succeeded.
+        /// with the current folder and name. Returns an empty string on cancel or a failed export,
+        /// otherwise the path, whether or not the write succeeded.
         /// </summary>
         public string Save(bool SaveAs, bool useFilename)
         {
@@ -1268,7 +1274,8 @@ namespace TemplateUtility
                     return "";
                 }
             }
-            ExportZoneDataToPem();
+            if (!ExportZoneDataToPem())
+                return "";
             // Same lockable-zone check as SaveForEM; No returns the path without writing.
             if (!m_Pemfile.PasswordLocked && (m_Pemfile.Locked.Length > 0))
             {
@@ -1298,7 +1305,7 @@ namespace TemplateUtility
         }
 
         /// <summary>
-        /// Checks the raw point (halved when zoomed) and the grid-snapped point against the line
+        /// Checks the raw point and the grid-snapped point, both halved when zoomed, against the line
         /// rectangle of every recap with Zone1Order above 0, and returns the first recap that
         /// contains either point. For example, with a snap of 8, (101,50) is also tested as
         /// (104,48). Returns null when nothing contains either point.
@@ -1315,6 +1322,8 @@ namespace TemplateUtility
             {
                 c.X = cursor.X / 2;
                 c.Y = cursor.Y / 2;
+                lineCursor.X = CalculateSnapTo(c.X);
+                lineCursor.Y = CalculateSnapTo(c.Y);
             }
 
             foreach (Zone z in this.m_ZoneRecapList)
@@ -1440,7 +1449,8 @@ namespace TemplateUtility
                     }
                 }
             }
-
+            penBlue.Dispose();
+            penBlack.Dispose();
         }
 
         /// <summary>
@@ -2076,8 +2086,9 @@ namespace TemplateUtility
         /// Creates a new file object when none has a file name yet, stores the split strings, then
         /// rebuilds the label list from the zones sorted by ZoneNumber. After that it writes the
         /// ';' lists of line, lockable, header and image zone numbers, and the lock fields.
+        /// Returns false, after a message, when the label rebuild fails.
         /// </summary>
-        private void ExportZoneDataToPem()
+        private bool ExportZoneDataToPem()
         {
             if (m_Pemfile.PEMFilename == null)
             {
@@ -2168,9 +2179,9 @@ namespace TemplateUtility
             }
             catch (System.Exception ex)
             {
-                // An exception stops the label rebuild, but the flag lists and lock fields below
-                // are still written.
+                // An exception stops the label rebuild and the export, so nothing is saved.
                 System.Windows.Forms.MessageBox.Show("ExportDataToPem failed " + ex.Message);
+                return false;
             }
 
             foreach (Zone z in m_ZoneRecapList)
@@ -2224,6 +2235,7 @@ namespace TemplateUtility
             {
                 m_Pemfile.PasswordLocked = true;
             }
+            return true;
         }
 
         /// <summary>
