@@ -101,6 +101,18 @@ namespace TemplateUtility.Tests
             return template;
         }
 
+        /// <summary>Answers the Save As dialog with the path, noting the name it was seeded with.</summary>
+        private static Action<Form> SaveAs(string path, List<string> seeded)
+        {
+            return f =>
+            {
+                ComboBox name = f.Controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
+                seeded.Add(name.Text);
+                name.Text = path;
+                f.Controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+            };
+        }
+
         /// <summary>Add border on the selected zone, with the size typed in ChooseBorder.</summary>
         private static void AddBorder(BaseTemplate template, string size)
         {
@@ -234,13 +246,7 @@ namespace TemplateUtility.Tests
             BaseTemplate template = SavedSplitTemplate(file);
             Assert.Equal(file, template.Text);
             List<string> seeded = new List<string>();
-            using (new DialogDriver(f =>
-            {
-                ComboBox name = f.Controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
-                seeded.Add(name.Text);
-                name.Text = other;
-                f.Controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
-            }))
+            using (new DialogDriver(SaveAs(other, seeded)))
             {
                 template.Save(true);
             }
@@ -269,7 +275,7 @@ namespace TemplateUtility.Tests
         }
 
         [Fact]
-        public void ClosingAnUntitledTemplateWithYesAndACancelledSaveDialogKeepsItOpen()
+        public void ClosingAnUntitledTemplateWithYesSavesItOrStaysOpenWhenTheSaveDialogIsCancelled()
         {
             Start("");
             BaseTemplate template = SplitTemplate();
@@ -279,6 +285,15 @@ namespace TemplateUtility.Tests
                 Assert.Equal(Ui.Text("msgSaveSaveAs"), driver.Seen[1]);
             }
             Assert.Single(main.MdiChildren);
+
+            string file = InDir("closed.pem");
+            using (new DialogDriver(DialogDriver.Reply(DialogResult.Yes), SaveAs(file, new List<string>())))
+            {
+                template.Close();
+            }
+            Assert.Empty(main.MdiChildren);
+            // Nothing holds the saved file any more, so it can be opened again.
+            Assert.NotEqual(-1, TemplateRegistry.Register(file));
         }
 
         [Fact]

@@ -643,7 +643,8 @@ namespace TemplateUtility
 		/// <summary>
 		/// Yes saves without Save As and No closes without saving. Cancel, or a Save dialog that is
 		/// cancelled, sets e.Cancel so the form stays open and keeps its registry entry. Otherwise
-		/// the entry is removed using the current title as its key.
+		/// the entry is removed using the current title as its key, and so is the name a Save here
+		/// gave the template.
 		/// </summary>
 		private void BaseTemplate_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
 		{
@@ -670,7 +671,10 @@ namespace TemplateUtility
 				userTemplate1.SaveSignalFile();
 			}
 			if (!e.Cancel)
+			{
 				TemplateRegistry.Unregister(this.Text);
+				TemplateRegistry.Unregister(userTemplate1.Text);
+			}
 		}
 		#endregion
 
