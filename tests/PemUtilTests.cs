@@ -81,7 +81,7 @@ namespace TemplateUtility.Tests
         public void GetFormatsOfABrokenOrMissingFileRaisesTheErrorAndKeepsWhatWasRead()
         {
             // Put back from the shipped copy, so even a run stopped half-way leaves no broken file.
-            string shipped = Path.Combine(new clPEM().AppPath, "..", "..", "..", "..", "001_TemplateUtility", "database", "easymark.xml");
+            string shipped = Path.Combine(new clPEM().AppPath, "..", "..", "..", "..", "TemplateUtility", "database", "easymark.xml");
             List<string> dbErrors = new List<string>();
             // The New dialogs of other tests leave their message-box handlers on the static event.
             FieldInfo handlers = typeof(clFormatDB).GetField("clFormatDBError", BindingFlags.NonPublic | BindingFlags.Static);
