@@ -31,7 +31,7 @@ namespace PEMUtil
                 else
                 {
                     //see if its print ONLY blank data, if so..do NOT print it
-                    bool blnIsPrintableLabel = true;
+                    bool blnIsBlankLabel = true;
                     // Any item whose Data differs from "[eot]", ignoring case, makes the label
                     // printable: contents "[EOT]" and "Lot 5" give the stored range, while two
                     // "[eot]" items give -1.
@@ -39,11 +39,11 @@ namespace PEMUtil
                     {
                         if (!c.Data.ToLower().Equals("[eot]"))
                         {
-                            blnIsPrintableLabel = false;
+                            blnIsBlankLabel = false;
                         }
                     }
 
-                    if (blnIsPrintableLabel)
+                    if (blnIsBlankLabel)
                     {
                         return -1;
                     }

@@ -21,7 +21,7 @@ namespace PEMUtil
         internal List<clFileInfo> mlstFiles;
         internal List<clImage> mlstImages = new List<clImage>();
         internal List<clFont> mlstFonts = new List<clFont>();
-        internal decimal mdecLabelWdith, mdecLabelHeight;
+        internal decimal mdecLabelWidth, mdecLabelHeight;
         internal string mstrFormatName = string.Empty, mstrUnits = string.Empty;
         internal List<clLabel> mlstLabels = new List<clLabel>();
         internal bool mbolLocked;
@@ -84,7 +84,7 @@ namespace PEMUtil
         }
         public decimal LabelWidth
         {
-            get { return mdecLabelWdith; }
+            get { return mdecLabelWidth; }
         }
         public decimal LabelHeight
         {
@@ -375,7 +375,7 @@ namespace PEMUtil
                 {                   
                     if (nodeLabel.ParentNode.Name.Equals("format"))
                     {
-                        mdecLabelWdith = Convert.ToDecimal(PullAttributeValue(nodeLabel, "width"), CultureInfo.InvariantCulture);
+                        mdecLabelWidth = Convert.ToDecimal(PullAttributeValue(nodeLabel, "width"), CultureInfo.InvariantCulture);
                         mdecLabelHeight = Convert.ToDecimal(PullAttributeValue(nodeLabel, "height"), CultureInfo.InvariantCulture);
                         break;
                     }

@@ -85,15 +85,11 @@ namespace PEMUtil
                             if (fi.FileName.ToLower().Equals("temp.xml"))
                             {
                                 //TEMP.XML is UTF encoded.  instead of changing my current zip dll to a version to handle it, just write a temp UTF file
-                                UnicodeEncoding uc = new UnicodeEncoding();
                                 // The bytes are decoded as UTF-8 and written back as UTF-16 text,
                                 // so the archived TEMP.xml is a UTF-16 file whatever its input
                                 // was.
-                                var tstrXML = System.Text.Encoding.UTF8.GetString(fi.FileData);
-                                var output = uc.GetBytes(tstrXML);
-                                var tstrFixed = uc.GetString(output);
                                 var file = new StreamWriter(tstrTempFile, false, System.Text.Encoding.Unicode);
-                                file.Write(tstrFixed);
+                                file.Write(System.Text.Encoding.UTF8.GetString(fi.FileData));
                                 file.Close();
 
                                 // The empty directory path puts the file at the archive root under
