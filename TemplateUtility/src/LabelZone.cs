@@ -36,8 +36,7 @@ namespace TemplateUtility
         /// <returns>list of zone objects.</returns>
         public List<Zone> GetAllZoneRecaps()
         {
-            List<Zone> zones = GetZoneRecap();
-            return zones;
+            return GetZoneRecap();
         }
 
         /// <summary>
@@ -48,29 +47,23 @@ namespace TemplateUtility
         /// <returns>zone object</returns>
         public Zone UpdateZoneLockByZoneNumber(int zone, bool locked)
         {
-            Zone Z1 = null;
             // A zone number that is not found as a leaf yields order -1, which is passed unchanged
             // to the order-based update; the header, image, type and content variants below follow
             // the same pattern.
             int order = GetOrderByZone(zone);
-            Z1 = UpdateZoneLockByOrder(order, locked);
-            return Z1;
+            return UpdateZoneLockByOrder(order, locked);
         }
 
         public Zone UpdateZoneHeaderByZoneNumber(int zone, bool header)
         {
-            Zone Z1 = null;
             int order = GetOrderByZone(zone);
-            Z1 = UpdateZoneHeaderByOrder(order, header);
-            return Z1;
+            return UpdateZoneHeaderByOrder(order, header);
         }
 
         public Zone UpdateZoneImageByZoneNumber(int zone, bool image)
         {
-            Zone Z1 = null;
             int order = GetOrderByZone(zone);
-            Z1 = UpdateZoneImageByOrder(order, image);
-            return Z1;
+            return UpdateZoneImageByOrder(order, image);
         }
 
         /// <summary>
@@ -81,10 +74,8 @@ namespace TemplateUtility
         /// <returns>zone object</returns>
         public Zone UpdateZoneTypeByZoneNumber(int zone, string type)
         {
-            Zone Z1 = null;
             int order = GetOrderByZone(zone);
-            Z1 = UpdateZoneTypeByOrder(order, type);
-            return Z1;
+            return UpdateZoneTypeByOrder(order, type);
         }
 
         /// <summary>
@@ -99,18 +90,14 @@ namespace TemplateUtility
         /// <returns>zone object</returns>
         public Zone UpdateZoneContentByZoneNumber(int zone, string ha, string st, string va, string rot, string data)
         {
-            Zone Z1 = null;
             int order = GetOrderByZone(zone);
-            Z1 = UpdateZoneContentByOrder(order, ha, st, va, rot, data);
-            return Z1;
+            return UpdateZoneContentByOrder(order, ha, st, va, rot, data);
         }
 
         public Zone UpdateZoneContentListByZoneNumber(int zone, object label, object content)
         {
-            Zone Z1 = null;
             int order = GetOrderByZone(zone);
-            Z1 = UpdateZoneContentListByOrder(order, label, content);
-            return Z1;
+            return UpdateZoneContentListByOrder(order, label, content);
         }
 
         /// <summary>
@@ -282,35 +269,35 @@ namespace TemplateUtility
                 int count2 = 0;
                 if (pSplitType == "B")
                 {
-                    Decimal b = pSplitPercent;
-                    Decimal r = pSplitPercent;
-                    Decimal t = pSplitPercent;
-                    Decimal l = pSplitPercent;
-                    // borders is read as bottom, right, top, left, and without it every side uses
+                    Decimal top = pSplitPercent;
+                    Decimal bottom = pSplitPercent;
+                    Decimal left = pSplitPercent;
+                    Decimal right = pSplitPercent;
+                    // borders is read as top, bottom, left, right, and without it every side uses
                     // pSplitPercent; a side of zero or less is skipped.
                     if (borders != null)
                     {
-                        b = borders[0];
-                        r = borders[1];
-                        t = borders[2];
-                        l = borders[3];
+                        top = borders[0];
+                        bottom = borders[1];
+                        left = borders[2];
+                        right = borders[3];
                     }
                     Operation op = new Operation("B", next2, "", "", "begin");
                     m_OperationsStack.Push(op);
-                    if (r > 0)
+                    if (bottom > 0)
                     {
                         IncreaseZoneNumbers(pZoneNumber);
-                        success = SplitZoneByNumber(pZoneNumber, "BB", r, withMove, templateName, next, SubtractZoneOffset);
+                        success = SplitZoneByNumber(pZoneNumber, "BB", bottom, withMove, templateName, next, SubtractZoneOffset);
                         count++;
                         next += 2;
                     }
-                    if (b > 0)
+                    if (top > 0)
                     {
                         IncreaseZoneNumbers(pZoneNumber);
                         // success is overwritten by each side split, so the group reports the
                         // result of the last side performed. If no side is positive, success stays
                         // false, count stays 0, and only the begin and end markers are pushed.
-                        success = SplitZoneByNumber(pZoneNumber, "BT", b, withMove, templateName, next, SubtractZoneOffset);
+                        success = SplitZoneByNumber(pZoneNumber, "BT", top, withMove, templateName, next, SubtractZoneOffset);
                         count++;
                         next += 2;
                         // The later splits target pZoneNumber + count2, which is one higher once
@@ -318,17 +305,17 @@ namespace TemplateUtility
                         // splits go to zones 2, 2, 3 and 3.
                         count2++;
                     }
-                    if (l > 0)
+                    if (right > 0)
                     {
                         IncreaseZoneNumbers(pZoneNumber + count2);
-                        success = SplitZoneByNumber(pZoneNumber + count2, "BR", l, withMove, templateName, next, SubtractZoneOffset);
+                        success = SplitZoneByNumber(pZoneNumber + count2, "BR", right, withMove, templateName, next, SubtractZoneOffset);
                         count++;
                         next += 2;
                     }
-                    if (t > 0)
+                    if (left > 0)
                     {
                         IncreaseZoneNumbers(pZoneNumber + count2);
-                        success = SplitZoneByNumber(pZoneNumber + count2, "BL", t, withMove, templateName, next, SubtractZoneOffset);
+                        success = SplitZoneByNumber(pZoneNumber + count2, "BL", left, withMove, templateName, next, SubtractZoneOffset);
                         count++;
                     }
                     op = new Operation("B", next2, "", "", "end");
@@ -470,8 +457,7 @@ namespace TemplateUtility
         /// <returns>0-index zone number</returns>
         private int FindZoneByCursor(Point cursor)
         {
-            int zoneNumber = GetZoneNumberByCursor(cursor);
-            return zoneNumber;
+            return GetZoneNumberByCursor(cursor);
         }
 
         /// <summary>

@@ -927,7 +927,7 @@ namespace TemplateUtility
                     decimal dblZoneOffset = 0.001M;
                     decimal dblCutValue = 0.001M;
                     decimal v = 0.001M;
-                    decimal m_dblCutDivisor;
+                    decimal dblCutDivisor;
                     // Picks the divisor: top and bottom bands use the label height, and left and
                     // right bands use the label width; H and V set theirs again below.
                     switch (pSplitType)
@@ -936,17 +936,17 @@ namespace TemplateUtility
                         case "BT":
                         case "MB":
                         case "MT":
-                            m_dblCutDivisor = this.LabelHeightUnits;
+                            dblCutDivisor = this.LabelHeightUnits;
                             break;
                         case "BL":
                         case "BR":
                         case "ML":
                         case "MR":
-                            m_dblCutDivisor = this.LabelWidthUnits;
+                            dblCutDivisor = this.LabelWidthUnits;
                             break;
                         default:
                             v = (decimal)this.ZoneBeginF.X;
-                            m_dblCutDivisor = this.LabelWidthUnits;
+                            dblCutDivisor = this.LabelWidthUnits;
                             break;
                     }
 
@@ -959,15 +959,15 @@ namespace TemplateUtility
                         // percent is 35 and the line sits at 60 percent of the label, at Y 2.4.
                         case "H":
                             v = (decimal)this.ZoneBeginF.Y;
-                            m_dblCutDivisor = this.LabelHeightUnits;
-                            dblZoneOffset = v / m_dblCutDivisor;
+                            dblCutDivisor = this.LabelHeightUnits;
+                            dblZoneOffset = v / dblCutDivisor;
                             SplitAndAddNewZones(pZoneNumber, pSplitType, pSplitPercent, pWithMove, pNextZoneOrderNumber, SubtractZoneOffset, dblZoneOffset);
                             break;
 
                         case "V":
                             v = (decimal)this.ZoneBeginF.X;
-                            m_dblCutDivisor = this.LabelWidthUnits;
-                            dblZoneOffset = v / m_dblCutDivisor;
+                            dblCutDivisor = this.LabelWidthUnits;
+                            dblZoneOffset = v / dblCutDivisor;
                             SplitAndAddNewZones(pZoneNumber, pSplitType, pSplitPercent, pWithMove, pNextZoneOrderNumber, SubtractZoneOffset, dblZoneOffset);
                             break;
 
@@ -976,7 +976,7 @@ namespace TemplateUtility
                         // 0.5 gives 16.7, so 0.5 is kept; 1.0 would give 33.3 and be cut to 0.6.
                         case "BB":
                             v = (decimal)this.ZoneBeginF.Y;
-                            dblZoneOffset = v / m_dblCutDivisor;
+                            dblZoneOffset = v / dblCutDivisor;
                             // A zone of zero height in units makes this decimal division throw a
                             // DivideByZeroException.
                             if ((pSplitPercent * 100M / (decimal)(this.ZoneEndF.Y - this.ZoneBeginF.Y)) > 20.0M)
@@ -1003,7 +1003,7 @@ namespace TemplateUtility
                         // leaving the upper band to become Line.
                         case "BT":
                             v = (decimal)this.ZoneBeginF.Y;
-                            dblZoneOffset = v / m_dblCutDivisor;
+                            dblZoneOffset = v / dblCutDivisor;
                             if ((pSplitPercent * 100M / (decimal)(this.ZoneEndF.Y - this.ZoneBeginF.Y)) > 20.0M)
                             {
                                 //Its greater then the allowable 20%
@@ -1021,7 +1021,7 @@ namespace TemplateUtility
                         // width for the cap and the label width for the conversion.
                         case "BR":
                             v = (decimal)this.ZoneBeginF.X;
-                            dblZoneOffset = v / m_dblCutDivisor;
+                            dblZoneOffset = v / dblCutDivisor;
                             if ((pSplitPercent * 100M / (decimal)(this.ZoneEndF.X - this.ZoneBeginF.X)) > 20.0M)
                             {
                                 //Its greater then the allowable 20%
@@ -1037,7 +1037,7 @@ namespace TemplateUtility
 
                         case "BL":
                             v = (decimal)this.ZoneBeginF.X;
-                            dblZoneOffset = v / m_dblCutDivisor;
+                            dblZoneOffset = v / dblCutDivisor;
                             if ((pSplitPercent * 100M / (decimal)(this.ZoneEndF.X - this.ZoneBeginF.X)) > 20.0M)
                             {
                                 //Its greater then the allowable 20%
@@ -1054,7 +1054,7 @@ namespace TemplateUtility
                         // Makes the same cut as BB, but neither child is turned into a Line zone.
                         case "MB":
                             v = (decimal)this.ZoneBeginF.Y;
-                            dblZoneOffset = v / m_dblCutDivisor;
+                            dblZoneOffset = v / dblCutDivisor;
                             if ((pSplitPercent * 100M / (decimal)(this.ZoneEndF.Y - this.ZoneBeginF.Y)) > 20.0M)
                             {
                                 //Its greater then the allowable 20%
@@ -1073,7 +1073,7 @@ namespace TemplateUtility
                         // 0.8.
                         case "MT":
                             v = (decimal)this.ZoneBeginF.Y;
-                            dblZoneOffset = v / m_dblCutDivisor;
+                            dblZoneOffset = v / dblCutDivisor;
                             if ((pSplitPercent * 100M / this.LabelHeightUnits) > 20.0M)
                             {
                                 //Its greater then the allowable 20%
@@ -1091,7 +1091,7 @@ namespace TemplateUtility
                         // label width.
                         case "MR":
                             v = (decimal)this.ZoneBeginF.X;
-                            dblZoneOffset = v / m_dblCutDivisor;
+                            dblZoneOffset = v / dblCutDivisor;
                             if ((pSplitPercent * 100M / this.LabelWidthUnits) > 20.0M)
                             {
                                 //Its greater then the allowable 20%
@@ -1106,7 +1106,7 @@ namespace TemplateUtility
                             break;
 
                         case "ML":
-                            dblZoneOffset = (decimal)this.ZoneBeginF.X / m_dblCutDivisor;
+                            dblZoneOffset = (decimal)this.ZoneBeginF.X / dblCutDivisor;
                             if ((pSplitPercent * 100M / this.LabelWidthUnits) > 20.0M)
                             {
                                 //Its greater then the allowable 20%
@@ -1147,7 +1147,7 @@ namespace TemplateUtility
             decimal dblOtherCut = 0.00M;
             // Set to 1 for BT and BL and to 2 for BB and BR; the matching child is turned into a
             // Line zone below, and 0 leaves both children unchanged.
-            int newZoneNum_TO_BE_CHANGED_NOT_ENOUGH_INFO = 0;
+            int lineChild = 0;
             switch (pSplitType)
             {
                 case "V":
@@ -1158,19 +1158,19 @@ namespace TemplateUtility
                     break;
                 case "BB":
                     this.m_SplitType = "H";
-                    newZoneNum_TO_BE_CHANGED_NOT_ENOUGH_INFO = 2;
+                    lineChild = 2;
                     break;
                 case "BT":
                     this.m_SplitType = "H";
-                    newZoneNum_TO_BE_CHANGED_NOT_ENOUGH_INFO = 1;
+                    lineChild = 1;
                     break;
                 case "BR":
-                    newZoneNum_TO_BE_CHANGED_NOT_ENOUGH_INFO = 2;
+                    lineChild = 2;
                     this.m_SplitType = "V";
                     break;
                 case "BL":
                     this.m_SplitType = "V";
-                    newZoneNum_TO_BE_CHANGED_NOT_ENOUGH_INFO = 1;
+                    lineChild = 1;
                     break;
                 case "MB":
                     this.m_SplitType = "H";
@@ -1271,7 +1271,7 @@ namespace TemplateUtility
             }
             // The T record is pushed after the S record, so it sits above it on opstak; its old
             // value is the type zone1 has at this point.
-            if (newZoneNum_TO_BE_CHANGED_NOT_ENOUGH_INFO == 1)
+            if (lineChild == 1)
             {
                 Operation zT = new Operation("T", zone1.Order, zone1.ZoneType, "Line", "");
                 this.opstak.Push(zT);
@@ -1323,7 +1323,7 @@ namespace TemplateUtility
                 zone2.ZoneType = this.ZoneType;
             }
             // BB and BR turn the second child, the lower or right one, into a Line zone.
-            if (newZoneNum_TO_BE_CHANGED_NOT_ENOUGH_INFO == 2)
+            if (lineChild == 2)
             {
                 Operation zT = new Operation("T", zone2.Order, zone2.ZoneType, "Line", "");
                 this.opstak.Push(zT);
