@@ -291,8 +291,6 @@ namespace TemplateUtility
             this.SetStyle(System.Windows.Forms.ControlStyles.Selectable, true);
             this.ForeColor = System.Drawing.Color.LightBlue;
             this.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            // Reads the designer-set name into a local that is not used further.
-            string name = this.Name;
         }
 
         /// <summary>
@@ -366,7 +364,6 @@ namespace TemplateUtility
 
         private void TextBox_LostFocus(object sender, EventArgs e)
         {
-            TemplateTextBox textbox = (TemplateTextBox)sender;
         }
 
         protected override void OnMouseDoubleClick(MouseEventArgs e)
@@ -703,10 +700,6 @@ namespace TemplateUtility
         {
             bool isAddOn = false;
             Operation op = null;
-            int debugCountBefore;
-            int debugCountAfter;
-
-            debugCountBefore = m_LabelZone.m_OperationsStack.Count;
             Operation opPeek = new Operation();
             if (m_LabelZone.m_OperationsStack.Count > 0)
             {
@@ -853,7 +846,6 @@ namespace TemplateUtility
 
                 }
 
-                debugCountAfter = m_LabelZone.m_OperationsStack.Count;
                 // After a reversal that returned a zone, one more entry is discarded from the top
                 // of m_OperationsStack. The "B" case leaves z null and discards nothing.
                 if (z != null)
@@ -1003,8 +995,7 @@ namespace TemplateUtility
             if ((m_Cursor.X == 0) && (m_Cursor.Y == 0))
             {
                 System.Windows.Forms.MessageBox.Show(Globalization.ResourceManager.GetString("msgAZoneMustBeSelected"));
-                ok = true;
-                return ok;
+                return true;
             }
             int order = m_LabelZone.GetOrderByCursor(m_CursorF);
             if (order >= 0)
@@ -1027,20 +1018,17 @@ namespace TemplateUtility
                 left.X = theZone.ZoneBegin.X;
                 left.Y = right.Y;
                 SizeAZone theForm = new SizeAZone();
-                System.Windows.Forms.DialogResult theResult = new DialogResult();
                 theForm.SetSize(dx.ToString("N3"), dy.ToString("N3"));
-                theResult = theForm.ShowDialog();
+                DialogResult theResult = theForm.ShowDialog();
 
                 if (theResult == DialogResult.OK)
                 {
-                    TemplateShape line = new TemplateShape();
                     // An empty or non-positive size ends without a change. Text that isn't a
                     // number throws FormatException from ToDecimal.
                     if (theForm.Dimension != string.Empty)
                         if (System.Convert.ToDecimal(theForm.Dimension) > 0)
                         {
                             Zone z = new Zone();
-                            Zone z1 = new Zone();
                             Point snappedPoint = new Point();
                             int newLocation = 0;
                             // Top and left measure back from the zone's end, while right and
@@ -1100,7 +1088,7 @@ namespace TemplateUtility
                                 // width-based divisor and 3-decimal rounding as a mouse click.
                                 PointF pf = new PointF((float)Math.Round((float)snappedPoint.X / (float)((decimal)m_LabelZone.LabelWidthPixels / m_LabelZone.LabelWidthUnits), 3),
                                     (float)Math.Round((float)snappedPoint.Y / (float)((decimal)m_LabelZone.LabelWidthPixels / m_LabelZone.LabelWidthUnits), 3));
-                                z1 = m_LabelZone.MoveSplit(z.Order, snappedPoint, pf);
+                                Zone z1 = m_LabelZone.MoveSplit(z.Order, snappedPoint, pf);
                                 if (z1 != null)
                                 {
                                     // Only a successful move rebuilds the recap list and marks the
@@ -1143,9 +1131,8 @@ namespace TemplateUtility
             }
             else
             {
-                // (360 + 90) % 360 is 90, so each call adds 90, and 360 wraps to 0. For example,
-                // 270 becomes 0.
-                m_Rotation = m_Rotation + (360 + 90) % 360;
+                // Each call adds 90, and 360 wraps to 0. For example, 270 becomes 0.
+                m_Rotation = m_Rotation + 90;
                 if (m_Rotation >= 360) { m_Rotation = 0; }
             }
             if ((m_Rotation == 90) || (m_Rotation == 270))
@@ -1315,8 +1302,7 @@ namespace TemplateUtility
             Point lineCursor = new Point();
             lineCursor.X = CalculateSnapTo(cursor.X);
             lineCursor.Y = CalculateSnapTo(cursor.Y);
-            Point c = new Point();
-            c = cursor;
+            Point c = cursor;
 
             if (m_Zoom != 1)
             {
@@ -1363,18 +1349,17 @@ namespace TemplateUtility
         {
             // Cleared first, so the next click selects zones again.
             m_ActiveLine = false;
-            Zone LastMovingLine = null;
-            LastMovingLine = WasCursorInALine();
-            if (LastMovingLine != null)
+            Zone lastMovingLine = WasCursorInALine();
+            if (lastMovingLine != null)
             {
                 Point cursor = begin;
-                if (LastMovingLine.SplitType == "V")
+                if (lastMovingLine.SplitType == "V")
                     cursor.X = CalculateSnapTo(cursor.X);
                 else
                     cursor.Y = CalculateSnapTo(cursor.Y);
                 PointF pf = new PointF((float)Math.Round((float)cursor.X / (float)((decimal)m_LabelZone.LabelWidthPixels / m_LabelZone.LabelWidthUnits), 3),
                     (float)Math.Round((float)cursor.Y / (float)((decimal)m_LabelZone.LabelWidthPixels / m_LabelZone.LabelWidthUnits), 3));
-                LastMovingLine = m_LabelZone.MoveSplit(LastMovingLine.Order, cursor, pf);
+                lastMovingLine = m_LabelZone.MoveSplit(lastMovingLine.Order, cursor, pf);
             }
             m_ZoneRecapList = m_LabelZone.GetAllZoneRecaps();
             GetDebugList(true);
@@ -1432,7 +1417,6 @@ namespace TemplateUtility
                     // holding the empty-content marker.
                     if (!z.ZoneContent.StartsWith("[eot]") && (z.ZoneContent.Length >= 5))
                     {
-                        headImageText = z.ZoneContent.Substring(1, 2);
                         headImageText = "t";
                         if (z.Header)
                         {
@@ -1442,7 +1426,6 @@ namespace TemplateUtility
                         {
                             headImageText = "i";
                         }
-                        dc.MeasureString(headImageText, this.Font, 1);
                         dc.DrawString(headImageText, this.Font, Brushes.Black,
                             z.ZoneBeginF.X - 0.01F,
                             z.ZoneBeginF.Y - 0.01F);
@@ -1588,7 +1571,6 @@ namespace TemplateUtility
         private void LoadPEMFile(clPEM pemfile)
         {
             Zone returnedZone = null;
-            string holdAlign = string.Empty;
 
             this.m_XmlDoc = pemfile.XmlDoc;
             m_FormatName = m_Pemfile.FormatName;
@@ -1734,13 +1716,7 @@ namespace TemplateUtility
                                 {
                                     if (content.ZoneID.Length > 0)
                                     {
-                                        string zoneID = content.ZoneID;
-                                        string ha = content.Ha;
-                                        string st = content.St;
-                                        string va = content.Va;
-                                        string rot = content.Rot;
-                                        string data = content.Data;
-                                        returnedZone = m_LabelZone.UpdateZoneContentByZoneNumber(System.Convert.ToInt32(content.ZoneID), ha, st, va, rot, data);
+                                        returnedZone = m_LabelZone.UpdateZoneContentByZoneNumber(System.Convert.ToInt32(content.ZoneID), content.Ha, content.St, content.Va, content.Rot, content.Data);
                                         if (returnedZone == null)
                                         {
                                             MessageBox.Show("UT Template Load PEM File, UpdateZoneContentByZoneNumber: There was an error updating the content in zone " + content.ZoneID);
@@ -1786,7 +1762,6 @@ namespace TemplateUtility
         {
             PreferencesDialog theForm = new PreferencesDialog();
             theForm.ShowConfirm(true);
-            DialogResult theResult = new DialogResult();
             string password = string.Empty;
             string confirm = "xx";
             while (password != confirm)
@@ -1796,7 +1771,7 @@ namespace TemplateUtility
                     theForm.Password = m_Password;
                     theForm.Confirm = m_Password;
                 }
-                theResult = theForm.ShowDialog();
+                DialogResult theResult = theForm.ShowDialog();
                 password = theForm.Password;
                 confirm = theForm.Confirm;
                 if (theResult == DialogResult.OK)
@@ -1915,12 +1890,12 @@ namespace TemplateUtility
             if (splitType == "V")
             {
                 m_Cursor.X = CalculateSnapTo(m_Cursor.X);
-                dividerLocation = System.Convert.ToDecimal(Math.Round((decimal)m_Cursor.X / ((decimal)this.Width / 100.00M), 3));
+                dividerLocation = Math.Round((decimal)m_Cursor.X / ((decimal)this.Width / 100.00M), 3);
             }
             else
             {
                 m_Cursor.Y = CalculateSnapTo(m_Cursor.Y);
-                dividerLocation = System.Convert.ToDecimal(Math.Round((decimal)m_Cursor.Y / ((decimal)this.Height / 100.00M), 3));
+                dividerLocation = Math.Round((decimal)m_Cursor.Y / ((decimal)this.Height / 100.00M), 3);
             }
             if (m_Zoom == 1)
             {
@@ -1956,11 +1931,10 @@ namespace TemplateUtility
                 string password = string.Empty;
                 PreferencesDialog theForm = new PreferencesDialog();
                 theForm.ShowConfirm(false);
-                DialogResult theResult = new DialogResult();
                 bool doit = true;
                 while (doit)
                 {
-                    theResult = theForm.ShowDialog();
+                    DialogResult theResult = theForm.ShowDialog();
                     if (theResult == DialogResult.OK)
                     {
                         password = theForm.Password;
@@ -2255,13 +2229,12 @@ namespace TemplateUtility
         /// </summary>
         private string GetDebugList(bool fullDetailWanted)
         {
-            List<Zone> zrecapList = m_ZoneRecapList;
             string debugList = "o\tn\tzone coord\tline coord\r\n";
             if (fullDetailWanted)
             {
                 debugList = "o\tn\tzone coord and line coord\t\tsplit string, zone type, label size, locked\r\n";
             }
-            foreach (Zone z in zrecapList)
+            foreach (Zone z in m_ZoneRecapList)
             {
                 if (fullDetailWanted)
                 {
