@@ -625,9 +625,8 @@ namespace TemplateUtility
 		/// </summary>
 		private void handleBoxChanges(int number, string zoneType, bool zoneLock)
 		{
-			Zone z = null;			
-			z = userTemplate1.UpdateZoneLock(number, zoneLock);
-			z = userTemplate1.UpdateZoneType(number, zoneType);
+			userTemplate1.UpdateZoneLock(number, zoneLock);
+			Zone z = userTemplate1.UpdateZoneType(number, zoneType);
 			propBox.UpdateGui(z);
 			setDebugInfo();
 		}
@@ -721,8 +720,7 @@ namespace TemplateUtility
 			{
 				ChooseBorder theDialog = new ChooseBorder();
 				theDialog.Units = m_Units;
-				DialogResult result = DialogResult.None;
-				result = theDialog.ShowDialog();
+				DialogResult result = theDialog.ShowDialog();
 				if(result == DialogResult.OK)
 				{
 					if(theDialog.BorderSize != string.Empty)
@@ -755,9 +753,8 @@ namespace TemplateUtility
 		private void btnResize_Click(object sender, System.EventArgs e)
 		{
 			//resize the template
-			bool resized = false;
 			// ResizeZone reports whether anything changed; false only produces a message.
-			resized = userTemplate1.ResizeZone();
+			bool resized = userTemplate1.ResizeZone();
 			if(!resized)
 			{
 				MessageBox.Show(Globalization.ResourceManager.GetString("msgNotResized"));

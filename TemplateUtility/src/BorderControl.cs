@@ -78,7 +78,7 @@ namespace TemplateUtility {
 				return ZeroIfBlank(this.txtBorderSize.Text);
 			}
 			set {
-				this.txtBorderSize.Text = BlankIfZero(value);
+				this.txtBorderSize.Text = EmptyIfBlank(value);
 			}
 		}
 
@@ -91,7 +91,7 @@ namespace TemplateUtility {
 				return ZeroIfBlank(this.txtTop.Text);
 			}
 			set {
-				this.txtTop.Text = BlankIfZero(value);
+				this.txtTop.Text = EmptyIfBlank(value);
 			}
 		}
 
@@ -100,7 +100,7 @@ namespace TemplateUtility {
 				return ZeroIfBlank(this.txtBottom.Text);
 			}
 			set {
-				this.txtBottom.Text = BlankIfZero(value);
+				this.txtBottom.Text = EmptyIfBlank(value);
 			}
 		}
 
@@ -109,7 +109,7 @@ namespace TemplateUtility {
 				return ZeroIfBlank(this.txtLeft.Text);
 			}
 			set {
-				this.txtLeft.Text = BlankIfZero(value);
+				this.txtLeft.Text = EmptyIfBlank(value);
 			}
 		}
 
@@ -118,7 +118,7 @@ namespace TemplateUtility {
 				return ZeroIfBlank(this.txtRight.Text);
 			}
 			set {
-				this.txtRight.Text = BlankIfZero(value);
+				this.txtRight.Text = EmptyIfBlank(value);
 			}
 		}
 
@@ -339,7 +339,7 @@ namespace TemplateUtility {
 		/// Keeps any text with a non-space character unchanged, so "0" stays "0", and turns empty
 		/// or whitespace-only text into an empty string. A null argument throws from Trim.
 		/// </summary>
-		private string BlankIfZero(string size) {
+		private string EmptyIfBlank(string size) {
 			string newSize = string.Empty;
 			if (size.Trim().Length > 0) { newSize = size; }
 			else {newSize = "";}

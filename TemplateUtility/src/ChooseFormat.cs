@@ -84,7 +84,7 @@ namespace TemplateUtility
 
             set
             {
-                txtMargin.Text = BlankIfZero(value);
+                txtMargin.Text = EmptyIfBlank(value);
             }
         }
 
@@ -196,9 +196,9 @@ namespace TemplateUtility
         /// </summary>
         private void txtMargin_TextChanged(object sender, EventArgs e)
         {
-            Regex foo = new Regex("[^0-9.]");
+            Regex notDigitOrDot = new Regex("[^0-9.]");
 
-            if (foo.IsMatch(txtMargin.Text))
+            if (notDigitOrDot.IsMatch(txtMargin.Text))
             {
                 MessageBox.Show(Globalization.ResourceManager.GetString("msgBorderDimensionError"));
                 btnOK.Enabled = false;
@@ -276,7 +276,7 @@ namespace TemplateUtility
             {
                 try
                 {
-                    decimal foo = Convert.ToDecimal(size);
+                    Convert.ToDecimal(size);
 
                     retVal = size;
                 }
@@ -297,7 +297,7 @@ namespace TemplateUtility
         /// Returns the text unchanged unless it is empty or only whitespace, in which case it
         /// returns an empty string.
         /// </summary>
-        private string BlankIfZero(string size)
+        private string EmptyIfBlank(string size)
         {
             string retVal = string.Empty;
 

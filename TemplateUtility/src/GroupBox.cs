@@ -157,7 +157,7 @@ namespace TemplateUtility
             oldCursor = m_control.Cursor;
             // Only vertical lines get VSplit; every other shape type gets HSplit, which matches
             // the axis ctl_MouseMove drags along.
-            if(((TShape)(object)m_control).Shape == TShape.ShapeType.LineVertical)
+            if(((TShape)m_control).Shape == TShape.ShapeType.LineVertical)
             {
                 m_control.Cursor = Cursors.VSplit;
             }
@@ -214,10 +214,8 @@ namespace TemplateUtility
             MoveHandles();
             ShowHandles();
             HideHandles();
-            Point begin;
-            begin = new Point(m_ArrControl.Control.Bounds.X, m_ArrControl.Control.Bounds.Y);
-            Point end;
-            end = new Point(m_ArrControl.Control.Bounds.X, m_ArrControl.Control.Bounds.Y);
+            Point begin = new Point(m_ArrControl.Control.Bounds.X, m_ArrControl.Control.Bounds.Y);
+            Point end = new Point(m_ArrControl.Control.Bounds.X, m_ArrControl.Control.Bounds.Y);
 
             // Released is raised before the control is removed from its parent and the wrapper is
             // reset, so handlers still see the control's final bounds and parent.
@@ -306,10 +304,8 @@ namespace TemplateUtility
         {
             int left = m_ArrControl.Control.Left;
             int top = m_ArrControl.Control.Top;
-            int right = m_ArrControl.Control.Right-left;
-            int bottom = m_ArrControl.Control.Bottom-top;
-            right = 0;
-            bottom = 0;
+            int right = 0;
+            int bottom = 0;
 
             // make the boundry box just big enough to fit all the
             // selected objects

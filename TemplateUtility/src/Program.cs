@@ -37,9 +37,8 @@ namespace TemplateUtility
                     cultureName = System.Configuration.ConfigurationManager.AppSettings["culture"];
                     Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(cultureName);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
-                    
                 }
                 MainForm aForm = new MainForm();
                 aForm.argsFileName = "";

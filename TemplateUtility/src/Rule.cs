@@ -87,12 +87,10 @@ namespace TemplateUtility
 
         public void ZoomInOut(int factor)
         {
-            decimal zoomFactorPercent = 0;
-
             // The ratio of the new factor to the previous one, taken before zoomFactor is
             // overwritten. Going from 1 to 2 gives 2, so a length of 826 becomes 1652 and the
             // control is sized 1662.
-            zoomFactorPercent = (decimal)factor / zoomFactor;
+            decimal zoomFactorPercent = (decimal)factor / zoomFactor;
             
             zoomFactor = factor;
             rulerLength = Convert.ToInt16((decimal)rulerLength * zoomFactorPercent);

@@ -13,11 +13,6 @@ namespace TemplateUtility
 {
     public partial class SizeAZone : Form
     {
-        private bool m_Top = false;
-        private bool m_Right = false;
-        private bool m_Bottom = false;
-        private bool m_Left = false;
-        private string m_Dimension = string.Empty;
         /// <summary>
         /// Set only by SetSize. Typing in the box does not change it, so choosing a side again puts
         /// the stored value back.
@@ -40,11 +35,6 @@ namespace TemplateUtility
             {
                 return txtDimension.Text;
             }
-
-            private set
-            {
-                m_Dimension = value;
-            }
         }
 
         public bool ChoseTop
@@ -52,11 +42,6 @@ namespace TemplateUtility
             get
             {
                 return rbTop.Checked;
-            }
-
-            private set
-            {
-                m_Top = false;
             }
         }
 
@@ -66,11 +51,6 @@ namespace TemplateUtility
             {
                 return rbRight.Checked;
             }
-
-            private set
-            {
-                m_Right = false;
-            }
         }
 
         public bool ChoseBottom
@@ -79,11 +59,6 @@ namespace TemplateUtility
             {
                 return rbBottom.Checked;
             }
-
-            private set
-            {
-                m_Bottom = false;
-            }
         }
 
         public bool ChoseLeft
@@ -91,11 +66,6 @@ namespace TemplateUtility
             get
             {
                 return rbLeft.Checked;
-            }
-
-            private set
-            {
-                m_Left = false;
             }
         }
 

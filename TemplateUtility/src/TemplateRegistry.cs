@@ -120,10 +120,10 @@ namespace TemplateUtility
             }
 
             //decrement by 2
-            int nextIndex = Convert.ToInt16(TemplateRegistry.nextOrderNumbers[index]) - 2;
+            int nextOrderNumber = Convert.ToInt16(TemplateRegistry.nextOrderNumbers[index]) - 2;
             // Steps next back by two without going below 1: 5 becomes 3, 3 becomes 1, and 1 stays
             // 1.
-            if (nextIndex > 0)
+            if (nextOrderNumber > 0)
             {
                 TemplateRegistry.nextOrderNumbers[index] = Math.Max(Convert.ToInt16(TemplateRegistry.nextOrderNumbers[index]) - 2, 1);
             }
@@ -179,12 +179,9 @@ namespace TemplateUtility
 
         private static int findTemplateIndex(String templateName)
         {
-            int index = -1;
             // IndexOf uses string equality, so matching is exact and case-sensitive; a name that
             // has been unregistered no longer matches.
-            index = TemplateRegistry.registeredTemplates.IndexOf(templateName);
-
-            return index;
+            return TemplateRegistry.registeredTemplates.IndexOf(templateName);
 
         }
 
