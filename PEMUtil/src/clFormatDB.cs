@@ -60,12 +60,12 @@ namespace PEMUtil
                         // The source node is kept on the FormatInfo and exposed inside the library
                         // as NodeInfo.
                         f.mxmlNodeInfo = n;
-                        f.Name = n.Attributes["name"].Value.ToString();
-                        f.Units = n["units"].InnerText.ToString();
+                        f.Name = n.Attributes["name"].Value;
+                        f.Units = n["units"].InnerText;
                         // Height and width come from attributes of the label child element and are
                         // parsed with the invariant culture, as the file writes them with a dot.
-                        f.Height = Convert.ToDecimal(n["label"].Attributes["height"].Value.ToString(), CultureInfo.InvariantCulture);
-                        f.Width = Convert.ToDecimal(n["label"].Attributes["width"].Value.ToString(), CultureInfo.InvariantCulture);
+                        f.Height = Convert.ToDecimal(n["label"].Attributes["height"].Value, CultureInfo.InvariantCulture);
+                        f.Width = Convert.ToDecimal(n["label"].Attributes["width"].Value, CultureInfo.InvariantCulture);
                         al.Add(f);
                     }
                 }

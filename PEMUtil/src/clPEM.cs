@@ -317,7 +317,7 @@ namespace PEMUtil
                 
                 using (StreamWriter sw = new StreamWriter(strFileName))
                 {
-                    if (mstrPEMFilename != null) { sw.WriteLine(mstrPEMFilename.ToString()); }
+                    if (mstrPEMFilename != null) { sw.WriteLine(mstrPEMFilename); }
                     else { sw.WriteLine(""); }
                     sw.Close();
                 }
